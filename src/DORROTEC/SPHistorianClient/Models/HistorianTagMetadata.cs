@@ -1,0 +1,10 @@
+namespace DORROTEC.SPHistorianClient.Models;
+
+public sealed record HistorianTagMetadata(
+    string Name,
+    uint? Key,
+    HistorianDataType DataType,
+    string? Description = null,
+    string? EngineeringUnit = null,
+    double? MinRaw = null,
+    double? MaxRaw = null);
