@@ -202,7 +202,7 @@ internal sealed class HistorianGrpcReadOrchestrator
 
         // This handle must be passed as UiHandle on every later retrieval call made on this
         // connection.
-        return HistorianNativeHandshake.ParseOpenConnectionResponse(responseBytes).ClientHandle;
+        return HistorianNativeHandshake.ParseOpenConnectionResponse(responseBytes).RetStatus;
     }
 
     /// <summary>StartQuery → drain GetNextQueryResultBuffer → EndQuery.</summary>

@@ -97,7 +97,7 @@ internal static class HistorianDataQueryProtocol
                 internalName,
                 DateTime.FromFileTimeUtc(timeTicks),
                 doubleValue,
-                textValue: null,
+                StringValue: null,
                 checked((ushort)quality),
                 valueState,
                 checked((ushort)extendedValueState),
@@ -197,7 +197,7 @@ internal static class HistorianDataQueryProtocol
     /// The terminal must be exactly 5 bytes: type 4 followed by code 30 as a little-endian uint.
     /// Any other shape counts as "more data".
     /// </summary>
-    private static bool IsTerminalNoMoreData(ReadOnlySpan<byte> errorTerminal)
+    internal static bool IsTerminalNoMoreData(ReadOnlySpan<byte> errorTerminal)
     {
         if (errorTerminal.Length != 1 + sizeof(uint) || errorTerminal[0] != TerminalErrorType)
         {
@@ -258,7 +258,7 @@ internal static class HistorianDataQueryProtocol
         return ms.ToArray();
     }
 
-    private static void WriteMetadataNamespace(BinaryWriter writer, HistorianMetadataNamespace metadataNamespace)
+    internal static void WriteMetadataNamespace(BinaryWriter writer, HistorianMetadataNamespace metadataNamespace)
     {
         // Leading byte of 1 before the three scrambled strings.
         writer.Write((byte)1);
@@ -313,7 +313,7 @@ internal static class HistorianDataQueryProtocol
         return checked((ushort)((request.QualityRule << 12) | (request.TimestampRule << 8) | wireInterpolationType));
     }
 
-    private static void WriteHistorianString(BinaryWriter writer, string value)
+    internal static void WriteHistorianString(BinaryWriter writer, string value)
     {
         // The length is counted in UTF-16 characters, not bytes; an empty string is just a zero
         // length.

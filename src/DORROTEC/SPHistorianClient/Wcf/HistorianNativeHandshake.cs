@@ -74,7 +74,7 @@ internal static class HistorianNativeHandshake
             HistorianWcfAuthenticationProtocol.TryApplyNativeNtlmNegotiateVersionFlag(inboundToken);
             var wrappedToken = HistorianWcfAuthenticationProtocol.WrapValidateClientCredentialToken(
                 isFirstRound: round == 0,
-                inboundToken: inboundToken);
+                token: inboundToken);
 
             // Only round 0 is marked as the first round when the token is wrapped.
             var exchangeResult = exchange(handle, wrappedToken, round);
@@ -135,17 +135,17 @@ internal static class HistorianNativeHandshake
             RevisionNamespace: HistorianMetadataNamespace.Empty);
         var commonInfo = new HistorianClientCommonInfo(
             FormatVersion: NativeClientCommonInfoFormatVersion,
-            ClientNode: clientHostName,
+            ServerNodeName: clientHostName,
             ClientNodeName: clientNodeName,
-            ClientPid: checked((uint)process.Id),
+            ProcessId: checked((uint)process.Id),
             HcalVersion: NativeHcalVersion,
-            ChannelScheme: string.Empty,
-            SecurityMode: string.Empty,
-            DllVersionString: ClientDllVersionString,
-            DataSourceId: Guid.Empty,
+            ProcessName: string.Empty,
+            Proxy: string.Empty,
+            DataSourceId: ClientDllVersionString,
+            ShardId: Guid.Empty,
             ClientVersion: NativeClientVersionInt,
-            CurrentTimestampNanos: unchecked((ulong)DateTime.UtcNow.ToFileTimeUtc()),
-            ApplicationVersion: ClientDllVersionString);
+            ClientTimestamp: unchecked((ulong)DateTime.UtcNow.ToFileTimeUtc()),
+            ClientDllVersion: ClientDllVersionString);
 
         // The credential block is passed in zeroed, 1026 bytes long.
         return HistorianOpen2Protocol.SerializeNativeOpenConnection3Version6(

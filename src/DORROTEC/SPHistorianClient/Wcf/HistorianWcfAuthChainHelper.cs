@@ -141,7 +141,7 @@ internal static class HistorianWcfAuthChainHelper
     // exception can mask the original failure that triggered cleanup.
     //
 
-    private static void CloseChannelSafely(ICommunicationObject channel)
+    internal static void CloseChannelSafely(ICommunicationObject channel)
     {
         try
         {
@@ -169,7 +169,7 @@ internal static class HistorianWcfAuthChainHelper
         }
     }
 
-    private static void CloseFactorySafely<TChannel>(ChannelFactory<TChannel> factory)
+    internal static void CloseFactorySafely<TChannel>(ChannelFactory<TChannel> factory)
     {
         try
         {

@@ -83,7 +83,7 @@ internal static class HistorianWcfProbe
         TContract? channel = null;
         try
         {
-            NetTcpBinding binding = HistorianWcfBindingFactory.CreateMdasNetTcpBinding(timeout);
+            var binding = HistorianWcfBindingFactory.CreateMdasNetTcpBinding(timeout);
             var address = HistorianWcfBindingFactory.CreateEndpointAddress(options.Host, options.Port, serviceName);
             factory = new ChannelFactory<TContract>(binding, address);
             factory.Open();

@@ -183,13 +183,13 @@ internal static class HistorianWcfStatusClient
 
         return new HistorianConnectionStatus(
             ServerName: options.Host,
-            IsConnected: false,
-            IsWcfConnected: !connected,
-            LastError: lastError,
-            IsReadyForData: connected,
-            IsSecure: connected,
-            IsConnecting: false,
-            Kind: HistorianConnectionKind.Process);
+            Pending: false,
+            ErrorOccurred: !connected,
+            Error: lastError ?? string.Empty,
+            ConnectedToServer: connected,
+            ConnectedToServerStorage: connected,
+            ConnectedToStoreForward: false,
+            ConnectionKind: HistorianConnectionKind.Process);
     }
 
     private static HistorianStoreForwardStatus SynthesizeStoreForwardStatus(HistorianClientOptions options)
@@ -198,11 +198,11 @@ internal static class HistorianWcfStatusClient
         // whether or not the server is reachable.
         return new HistorianStoreForwardStatus(
             ServerName: options.Host,
-            IsConnected: false,
-            IsForwardingRunning: false,
-            ForwardLoopError: null,
-            StoreForwardEnabled: false,
-            StoreForwardLoaded: false,
-            Kind: HistorianConnectionKind.Process);
+            Pending: false,
+            ErrorOccurred: false,
+            Error: string.Empty,
+            DataStored: false,
+            Storing: false,
+            ConnectionKind: HistorianConnectionKind.Process);
     }
 }

@@ -65,8 +65,8 @@ internal static class HistorianWcfTagClient
         var returnCode = session.RetrievalChannel.StartLikeTagNameSearch(
             session.Handle,
             NormalizeLikeFilter(filter),
-            filteringMask: 0,
-            descending: false);
+            tagType: 0,
+            isNotLike: false);
         // A failed search start is thrown before any paging. Paging without a started search has
         // no defined result here.
         if (returnCode != 0)
@@ -131,13 +131,13 @@ internal static class HistorianWcfTagClient
         var parsed = HistorianTagQueryProtocol.ParseGetTagInfoFromNameResponse(tagInfoResponse);
 
         return new HistorianTagMetadata(
-            TagName: parsed.TagName,
-            TagKey: parsed.TagKey,
+            Name: parsed.TagName,
+            Key: parsed.TagKey,
             DataType: MapDataType(parsed.NativeDataTypeDescriptor),
             Description: parsed.Description,
             EngineeringUnit: parsed.EngineeringUnit,
-            MinEng: parsed.MinEU,
-            MaxEng: parsed.MaxEU);
+            MinRaw: parsed.MinEU,
+            MaxRaw: parsed.MaxEU);
     }
 
     internal static HistorianTagInfoResponse GetTagInfoForDescriptorProbe(
@@ -464,15 +464,15 @@ internal static class HistorianWcfTagClient
             // sent instead.
             var process = Path.GetFileNameWithoutExtension(Environment.ProcessPath) ?? "DORROTEC.SPHistorianClient";
             var request = new HistorianOpen2Request(
-                HistorianHost: options.Host,
-                Process: process,
-                ClientProcessId: (uint)Environment.ProcessId,
-                UserName: string.Empty,
-                Credentials: Array.Empty<byte>(),
-                Operation: 4,
-                DenseClientMarker: 11,
-                QueryOnlyFlags: 0x402,
-                Metadata: HistorianMetadataNamespace.Empty);
+                ClientHostName: options.Host,
+                ClientUserName: process,
+                ProcessId: (uint)Environment.ProcessId,
+                ApplicationName: string.Empty,
+                ClientIPAddress: Array.Empty<byte>(),
+                ClientType: 4,
+                ClientVersion: 11,
+                InterfaceMode: 0x402,
+                RevisionNamespace: HistorianMetadataNamespace.Empty);
 
             return HistorianOpen2Protocol.SerializeLegacyVersion1(request);
         }
