@@ -337,12 +337,11 @@ internal static class HistorianWcfTagClient
             {
                 historyFactory = new ChannelFactory<IHistoryServiceContract2>(binding, endpoint);
                 HistorianWcfClientCredentialsHelper.Configure(historyFactory, options);
-                // Impersonation level and explicit Windows credentials apply only to the Windows
-                // binding. The certificate path relies solely on the shared credentials helper.
+                // The impersonation level applies only to the Windows binding. The shared credentials
+                // helper above sets the explicit Windows credential for every transport.
                 if (options.Transport != HistorianTransport.RemoteTcpCertificate)
                 {
                     historyFactory.Credentials.Windows.AllowedImpersonationLevel = TokenImpersonationLevel.Impersonation;
-                    ApplyWindowsCredential(historyFactory, options);
                 }
 
                 // The factory must be opened before a channel is created from it. The channel is
@@ -429,33 +428,6 @@ internal static class HistorianWcfTagClient
                 throw new ProtocolEvidenceMissingException(
                     "Tag browse / metadata requires either IntegratedSecurity=true OR an explicit UserName + Password.");
             }
-        }
-
-        private static void ApplyWindowsCredential(ChannelFactory<IHistoryServiceContract2> factory, HistorianClientOptions options)
-        {
-            if (string.IsNullOrWhiteSpace(options.UserName))
-            {
-                return;
-            }
-
-            var credential = new NetworkCredential();
-            // "PLANT\op1" splits into Domain "PLANT" and UserName "op1". A leading or trailing
-            // backslash keeps the whole string as the user name with no domain.
-            var slash = options.UserName.IndexOf('\\');
-            if (slash > 0 && slash < options.UserName.Length - 1)
-            {
-                credential.Domain = options.UserName[..slash];
-                credential.UserName = options.UserName[(slash + 1)..];
-            }
-            else
-            {
-                credential.UserName = options.UserName;
-            }
-
-            // The password is applied even when it is null or empty; only a blank user name skips
-            // the explicit credential.
-            credential.Password = options.Password;
-            factory.Credentials.Windows.ClientCredential = credential;
         }
 
         private static byte[] BuildOpen2Buffer(HistorianClientOptions options)
