@@ -14,13 +14,16 @@ public sealed class StandInServer : IAsyncLifetime
 
     private HistorianServerHost? _host;
 
-    public static HistorianClientOptions Options(HistorianTransport transport = HistorianTransport.LocalPipe, string password = "secret") => new()
+    /// <summary>Options for the users file's account, or for the ambient one with integrated security.</summary>
+    public static HistorianClientOptions Options(
+        HistorianTransport transport = HistorianTransport.LocalPipe, string password = "secret", bool integratedSecurity = false) => new()
     {
         Host = "localhost",
         Port = transport == HistorianTransport.RemoteGrpc ? GrpcPort : Port,
         Transport = transport,
-        UserName = @"PLANT\op1",
-        Password = password,
+        IntegratedSecurity = integratedSecurity,
+        UserName = integratedSecurity ? string.Empty : @"PLANT\op1",
+        Password = integratedSecurity ? string.Empty : password,
         AllowUntrustedServerCertificate = true,
         RequestTimeout = TimeSpan.FromSeconds(20),
     };
