@@ -54,6 +54,9 @@ public sealed class HistorianServerHost : IAsyncDisposable
         return host;
     }
 
+    /// <summary>Completes on Ctrl+C or SIGTERM.</summary>
+    public Task WaitForShutdownAsync() => _grpc.WaitForShutdownAsync();
+
     public async ValueTask DisposeAsync()
     {
         _stop.Cancel();
