@@ -35,7 +35,7 @@ internal static class HistorianWcfStatusClient
     {
         // NetTcpProcessScopePlain has no public GetConnectionStatus endpoint on the plain
         // contract surface, so use an authenticated open as a reachability probe. When it
-        // fails we report the reason as the LastError on the synthesised status.
+        // fails we report the reason as the Error of the synthesised status.
         return Task.Run(
             () => SynthesizeConnectionStatus(options),
             cancellationToken);
@@ -148,7 +148,7 @@ internal static class HistorianWcfStatusClient
         // The plain process-scope surface has no GetConnectionStatus endpoint, so reachability
         // is checked via an authenticated open. A failure means either the transport is
         // unreachable or the server rejected the connection (in which case the synthesised
-        // LastError describes it).
+        // Error describes it).
         bool connected;
         string? lastError = null;
 
