@@ -39,10 +39,13 @@ internal sealed class HistorianStore
     private const uint ErrorBadHandle = 6;
     private const uint ErrorUnknownName = 2;
     private const uint ErrorSignInFailed = 1326;
+    private const uint ErrorNotSupported = 50;
+    private const uint ErrorBadArgument = 87;
 
-    // Connection mode of a write-enabled open; RetrievalMode numbers of the aggregate request.
-    private const uint WriteEnabledMode = 0x401;
-    private const uint ModeInterpolated = 3, ModeTimeWeightedAverage = 5, ModeMinimum = 6, ModeMaximum = 7, ModeIntegral = 8;
+    // Connection modes of a write-enabled and an event open; RetrievalMode numbers of the query request.
+    private const uint WriteEnabledMode = 0x401, EventMode = 0x501;
+    private const uint ModeCyclic = 0, ModeFull = 2, ModeInterpolated = 3, ModeTimeWeightedAverage = 5, ModeMinimum = 6, ModeMaximum = 7, ModeIntegral = 8;
+    private static readonly uint[] AggregateModes = [ModeCyclic, ModeInterpolated, ModeTimeWeightedAverage, ModeMinimum, ModeMaximum, ModeIntegral];
 
     private static readonly Dictionary<string, byte> TypeCodes = new(StringComparer.OrdinalIgnoreCase)
     {
@@ -156,7 +159,7 @@ internal sealed class HistorianStore
 
     public static string KeyText(Guid contextKey) => contextKey.ToString("D").ToUpperInvariant();
 
-    /// <summary>Starts a raw or aggregate query; its result pages are made at once.</summary>
+    /// <summary>Starts a raw (Full) or aggregate query; its result pages are made at once. Other modes are refused.</summary>
     public Outcome StartQuery(uint handle, byte[] request)
     {
         var query = WireFormat.ReadDataQuery(request);
@@ -172,7 +175,12 @@ internal sealed class HistorianStore
                 return Outcome.Failure(ErrorUnknownName);
             }
 
-            var rows = query.QueryFormat == 0
+            if (query.QueryType != ModeFull && !AggregateModes.Contains(query.QueryType))
+            {
+                return Outcome.Failure(ErrorNotSupported);
+            }
+
+            var rows = query.QueryType == ModeFull
                 ? tag.Samples.Where(s => s.Time >= query.StartUtc && s.Time <= query.EndUtc).Select(s => new ResultRow(s.Time, s.Value))
                 : Aggregate(tag.Samples, query);
             return AddQuery(WireFormat.EncodeDataPages(tag.Name, rows.ToList()));
@@ -181,12 +189,20 @@ internal sealed class HistorianStore
 
     public Outcome StartEventQuery(uint handle, byte[] request)
     {
-        var (startUtc, endUtc) = WireFormat.ReadEventWindow(request);
+        var (startUtc, endUtc, eventCount) = WireFormat.ReadEventWindow(request);
         lock (_lock)
         {
-            return _sessionModes.ContainsKey(handle)
-                ? AddQuery(WireFormat.EncodeEventPages(_events.Where(e => e.Time >= startUtc && e.Time <= endUtc).ToList()))
-                : Outcome.Failure(ErrorBadHandle);
+            if (!_sessionModes.TryGetValue(handle, out var mode))
+            {
+                return Outcome.Failure(ErrorBadHandle);
+            }
+
+            if (mode != EventMode || eventCount == 0)
+            {
+                return Outcome.Failure(mode != EventMode ? ErrorNotSupported : ErrorBadArgument);
+            }
+
+            return AddQuery(WireFormat.EncodeEventPages(_events.Where(e => e.Time >= startUtc && e.Time <= endUtc).ToList(), eventCount));
         }
     }
 
@@ -213,8 +229,8 @@ internal sealed class HistorianStore
         }
     }
 
-    /// <summary>LIKE search over the published names ('%' and '_' wildcards), paged by 50 names.</summary>
-    public uint StartTagSearch(uint handle, string filter)
+    /// <summary>LIKE (or NOT LIKE) search over the published names ('%' and '_' wildcards), paged by 2 names.</summary>
+    public uint StartTagSearch(uint handle, string filter, bool isNotLike)
     {
         var pattern = new Regex("^" + Regex.Escape(filter).Replace("%", ".*").Replace("_", ".") + "$", RegexOptions.IgnoreCase);
         lock (_lock)
@@ -224,8 +240,8 @@ internal sealed class HistorianStore
                 return ErrorBadHandle;
             }
 
-            var names = _tags.Keys.Where(name => pattern.IsMatch(name)).Order(StringComparer.OrdinalIgnoreCase).ToList();
-            _tagSearches[handle] = new Queue<byte[]>(names.Chunk(50).Select(WireFormat.EncodeTagNames).DefaultIfEmpty(WireFormat.EncodeTagNames([])));
+            var names = _tags.Keys.Where(name => pattern.IsMatch(name) != isNotLike).Order(StringComparer.OrdinalIgnoreCase).ToList();
+            _tagSearches[handle] = new Queue<byte[]>(names.Chunk(2).Select(WireFormat.EncodeTagNames).DefaultIfEmpty(WireFormat.EncodeTagNames([])));
             return 0;
         }
     }
@@ -347,9 +363,10 @@ internal sealed class HistorianStore
     }
 
     /// <summary>
-    /// One row per interval of the resolution, stamped with the interval's end: Interpolated is the
-    /// value at that end, TimeWeightedAverage and Integral (value × seconds) follow the linearly
-    /// interpolated signal, Minimum/Maximum and every other mode use the interval's samples.
+    /// One row per interval of the resolution, stamped with the interval's end: Cyclic is the last
+    /// stored value at or before that end, Interpolated the value at the interval's middle,
+    /// TimeWeightedAverage and Integral (value × seconds) follow the linearly interpolated signal,
+    /// MinimumWithTime/MaximumWithTime use the interval's samples (the interpolated end without any).
     /// </summary>
     private static IEnumerable<ResultRow> Aggregate(List<(DateTime Time, double Value)> samples, DataQuery query)
     {
@@ -357,15 +374,15 @@ internal sealed class HistorianStore
         {
             var end = start + query.Resolution;
             var inside = samples.Where(s => s.Time >= start && s.Time < end).Select(s => s.Value).ToList();
-            var value = query.SummaryType switch
+            var value = query.QueryType switch
             {
-                ModeInterpolated => Interpolate(samples, end),
+                ModeCyclic => samples.LastOrDefault(s => s.Time <= end, samples[0]).Value,
+                ModeInterpolated => Interpolate(samples, start + query.Resolution / 2),
                 ModeTimeWeightedAverage => Integral(samples, start, end) / (end - start).TotalSeconds,
                 ModeIntegral => Integral(samples, start, end),
                 _ when inside.Count == 0 => Interpolate(samples, end),
                 ModeMinimum => inside.Min(),
-                ModeMaximum => inside.Max(),
-                _ => inside.Average(),
+                _ => inside.Max(), // MaximumWithTime
             };
             yield return new ResultRow(end, value, start);
         }

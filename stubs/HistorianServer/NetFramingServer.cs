@@ -58,7 +58,8 @@ internal sealed class NetFramingServer(HistorianStore store, X509Certificate2 ce
         Expect(raw.ReadByte() == 0x01);
         Read(raw, 1);
         Expect(raw.ReadByte() == 0x02);
-        Read(raw, ReadSize(raw));
+        var path = new Uri(Encoding.UTF8.GetString(Read(raw, ReadSize(raw)))).AbsolutePath.Trim('/');
+        var pathService = path is "Hist-Integrated" or "HistCert" ? "Hist" : path;
         Expect(raw.ReadByte() == 0x03);
         Read(raw, 1);
         while ((record = stream.ReadByte()) == 0x09)
@@ -108,7 +109,7 @@ internal sealed class NetFramingServer(HistorianStore store, X509Certificate2 ce
             var buffer = _buffers.TakeBuffer(size);
             stream.ReadExactly(buffer, 0, size);
             var request = encoder.ReadMessage(new ArraySegment<byte>(buffer, 0, size), _buffers);
-            var reply = Dispatch(request, authenticated);
+            var reply = Dispatch(request, authenticated, pathService);
             reply.Headers.RelatesTo = request.Headers.MessageId;
             var encoded = encoder.WriteMessage(reply, int.MaxValue, _buffers);
             stream.WriteByte(0x06);
@@ -119,7 +120,8 @@ internal sealed class NetFramingServer(HistorianStore store, X509Certificate2 ce
         }
     }
 
-    private Message Dispatch(Message request, bool authenticated)
+    /// <summary>Answers an action only on the path of its own service (Hist-Integrated and HistCert serve Hist).</summary>
+    private Message Dispatch(Message request, bool authenticated, string pathService)
     {
         var action = request.Headers.Action ?? string.Empty;
         var parts = action.Split('/');
@@ -127,6 +129,11 @@ internal sealed class NetFramingServer(HistorianStore store, X509Certificate2 ce
         var args = ReadArguments(request);
         try
         {
+            if (service != pathService)
+            {
+                throw new NotSupportedException($"The stand-in does not serve {action} on /{pathService}.");
+            }
+
             object[] result = (service, operation) switch
             {
                 (_, "GetV") => [0u, InterfaceVersions[service]],
@@ -140,7 +147,7 @@ internal sealed class NetFramingServer(HistorianStore store, X509Certificate2 ce
                 ("Retr", "StartEventQuery") => StartQuery(store.StartEventQuery(UInt(args, "clientHandle"), Bytes(args, "pRequestBuff"))),
                 ("Retr", "GetNextQueryResultBuffer2" or "GetNextEventQueryResultBuffer") => NextPage(args),
                 ("Retr", "EndQuery2" or "EndEventQuery") => [store.EndQuery(UInt(args, "queryHandle")), 0u, Array.Empty<byte>()],
-                ("Retr", "StartLikeTagNameSearch") => [store.StartTagSearch(UInt(args, "clientHandle"), Text(args, "tagNameFilter"))],
+                ("Retr", "StartLikeTagNameSearch") => [store.StartTagSearch(UInt(args, "clientHandle"), Text(args, "tagNameFilter"), bool.Parse(Text(args, "isNotLike")))],
                 ("Retr", "GetLikeTagnames") => TagNames(UInt(args, "clientHandle")),
                 ("Retr", "GetTagInfoFromName") => TagInfo(store.TagInfo(UInt(args, "clientHandle"), Text(args, "tagName"))),
                 ("Stat", "GetSystemParameter") => SystemParameter(store.SystemParameter(UInt(args, "clientHandle"), Text(args, "parameterName"))),

@@ -6,7 +6,7 @@ using System.Text.Json;
 
 namespace HistorianServer;
 
-internal sealed record DataQuery(uint QueryFormat, uint SummaryType, DateTime StartUtc, DateTime EndUtc, TimeSpan Resolution, IReadOnlyList<string> TagNames);
+internal sealed record DataQuery(uint QueryType, DateTime StartUtc, DateTime EndUtc, TimeSpan Resolution, IReadOnlyList<string> TagNames);
 
 internal sealed record OpenRequest(ushort Version, Guid ContextKey, uint InterfaceMode);
 
@@ -43,9 +43,8 @@ internal static class WireFormat
     {
         using var reader = Reader(buffer);
         var version = reader.ReadUInt16();
-        reader.ReadUInt32();
-        var format = reader.ReadUInt32();
-        var summary = reader.ReadUInt32();
+        var queryType = reader.ReadUInt32();
+        reader.ReadBytes(4 + 4);
         var start = DateTime.FromFileTimeUtc(reader.ReadInt64());
         var end = DateTime.FromFileTimeUtc(reader.ReadInt64());
         var resolution = TimeSpan.FromTicks((long)reader.ReadDouble());
@@ -66,7 +65,7 @@ internal static class WireFormat
             tags[i] = ReadString(reader);
         }
 
-        return new DataQuery(format, summary, start, end, resolution, tags);
+        return new DataQuery(queryType, start, end, resolution, tags);
     }
 
     /// <summary>Version 1 (legacy) or 6 (ContextKey, credential block, client common info) open request.</summary>
@@ -99,12 +98,12 @@ internal static class WireFormat
         return new OpenRequest(version, contextKey, reader.ReadUInt32());
     }
 
-    /// <summary>Version-5 event request: version, start and end FILETIMEs first.</summary>
-    public static (DateTime StartUtc, DateTime EndUtc) ReadEventWindow(byte[] buffer)
+    /// <summary>Version-5 event request: version, start and end FILETIMEs, then the events per page.</summary>
+    public static (DateTime StartUtc, DateTime EndUtc, uint EventCount) ReadEventWindow(byte[] buffer)
     {
         using var reader = Reader(buffer);
         reader.ReadUInt16();
-        return (DateTime.FromFileTimeUtc(reader.ReadInt64()), DateTime.FromFileTimeUtc(reader.ReadInt64()));
+        return (DateTime.FromFileTimeUtc(reader.ReadInt64()), DateTime.FromFileTimeUtc(reader.ReadInt64()), reader.ReadUInt32());
     }
 
     /// <summary>Analog tag metadata as the tag-write request carries it.</summary>
@@ -182,9 +181,9 @@ internal static class WireFormat
 
     /// <summary>
     /// Event pages: version 9 rows of marker 0x1E, row format 7, FILETIME, a 30-byte fixed header,
-    /// the compact type name, then the named properties.
+    /// the compact type name, then the named properties; at most <paramref name="pageSize"/> rows a page.
     /// </summary>
-    public static List<byte[]> EncodeEventPages(IEnumerable<StoredEvent> events)
+    public static List<byte[]> EncodeEventPages(IEnumerable<StoredEvent> events, uint pageSize)
         => Paginate(events.Select(stored =>
         {
             using var stream = new MemoryStream();
@@ -207,7 +206,7 @@ internal static class WireFormat
                 properties.Add(value.ValueKind switch
                 {
                     JsonValueKind.True or JsonValueKind.False => (name, (byte)0x02, [value.GetBoolean() ? (byte)1 : (byte)0]),
-                    JsonValueKind.Number => (name, (byte)0x31, BitConverter.GetBytes(value.GetInt32())),
+                    JsonValueKind.Number when value.TryGetInt32(out var number) => (name, (byte)0x31, BitConverter.GetBytes(number)),
                     _ => (name, (byte)0x43, Utf16Value(value.ToString())),
                 });
             }
@@ -223,7 +222,7 @@ internal static class WireFormat
             }
 
             return stream.ToArray();
-        }));
+        }), pageSize);
 
     /// <summary>Tag name pages: uint count, then uint length and UTF-16 text per name.</summary>
     public static byte[] EncodeTagNames(IEnumerable<string> names)
@@ -263,14 +262,14 @@ internal static class WireFormat
         return stream.ToArray();
     }
 
-    private static List<byte[]> Paginate(IEnumerable<byte[]> rows)
+    private static List<byte[]> Paginate(IEnumerable<byte[]> rows, uint maxRows = uint.MaxValue)
     {
         var pages = new List<byte[]>();
         var page = new List<byte[]>();
         var size = 6;
         foreach (var row in rows)
         {
-            if (page.Count > 0 && size + row.Length > MaxPageBytes)
+            if (page.Count > 0 && (size + row.Length > MaxPageBytes || page.Count >= maxRows))
             {
                 pages.Add(Page(page));
                 page.Clear();

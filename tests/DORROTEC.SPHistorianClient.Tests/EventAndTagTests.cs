@@ -31,7 +31,7 @@ public sealed class EventAndTagTests
     {
         await using var client = new HistorianClient(StandInServer.Options(transport));
 
-        Assert.Equal(["Line1.Flow", "Line1.Pressure"], await client.BrowseTagNamesAsync("Line1.*").ToListAsync());
+        Assert.Equal(["Line1.Flow", "Line1.Level", "Line1.Pressure"], await client.BrowseTagNamesAsync("Line1.*").ToListAsync());
         Assert.Empty(await client.BrowseTagNamesAsync("NoSuch*").ToListAsync());
     }
 
@@ -58,13 +58,14 @@ public sealed class EventAndTagTests
         Assert.True(await client.EnsureTagAsync(definition));
         Assert.Contains("Test.Level", await client.BrowseTagNamesAsync("Test.*").ToListAsync());
         var metadata = await client.GetTagMetadataAsync("Test.Level");
-        Assert.Equal(("Tank level", "m", HistorianDataType.Int4, -10d, 150d), (metadata!.Description, metadata.EngineeringUnit, metadata.DataType, metadata.MinRaw, metadata.MaxRaw));
+        Assert.Equal(("Tank level", "m", HistorianDataType.Int4, -10d, 150d), (metadata!.Description, metadata.EngineeringUnit, metadata.DataType, metadata.MinEng, metadata.MaxEng));
         Assert.True(await client.EnsureTagAsync(definition));
         Assert.Equal(metadata, await client.GetTagMetadataAsync("Test.Level"));
 
         Assert.True(await client.DeleteTagAsync("Test.Level"));
         Assert.Empty(await client.BrowseTagNamesAsync("Test.*").ToListAsync());
         Assert.Null(await client.GetTagMetadataAsync("Test.Level"));
+        Assert.False(await client.DeleteTagAsync("Test.Level"));
     }
 
     [Fact]

@@ -17,24 +17,33 @@ public sealed class ReadTests
     [InlineData(HistorianTransport.RemoteTcpIntegrated)]
     [InlineData(HistorianTransport.RemoteTcpCertificate)]
     [InlineData(HistorianTransport.RemoteGrpc)]
-    public async Task ReadRaw_ReturnsStoredSamplesInRangeInOrder_UpToMaxValues(HistorianTransport transport)
+    public async Task ReadRaw_ReturnsStoredSamplesInRangeInOrder(HistorianTransport transport)
     {
         await using var client = new HistorianClient(StandInServer.Options(transport));
 
-        var samples = await client.ReadRawAsync(Tag, Start.AddSeconds(15), Start.AddMinutes(10), 5).ToListAsync();
+        var samples = await client.ReadRawAsync(Tag, Start.AddSeconds(15), Start.AddSeconds(55), 10).ToListAsync();
 
-        Assert.Equal([Start.AddSeconds(20), Start.AddSeconds(30), Start.AddSeconds(40), Start.AddSeconds(50), Start.AddSeconds(60)], samples.Select(s => s.TimestampUtc));
-        Assert.Equal([22d, 23d, 24d, 25d, 26d], samples.Select(s => s.NumericValue!.Value));
+        Assert.Equal([Start.AddSeconds(20), Start.AddSeconds(30), Start.AddSeconds(40), Start.AddSeconds(50)], samples.Select(s => s.TimestampUtc));
+        Assert.Equal([22d, 23d, 24d, 25d], samples.Select(s => s.NumericValue!.Value));
     }
 
     [Fact]
-    public async Task ReadRaw_WithIntegratedSecurity_SignsInWithTheAmbientAccount()
+    public async Task ReadRaw_WithIntegratedSecurity_SignsInWithTheAmbientAccount_AndStopsAtMaxValues()
     {
         await using var client = new HistorianClient(StandInServer.Options(integratedSecurity: true));
 
-        var samples = await client.ReadRawAsync(Tag, Start, Start.AddSeconds(10), 10).ToListAsync();
+        var samples = await client.ReadRawAsync(Tag, Start, Start.AddMinutes(1), 2).ToListAsync();
 
         Assert.Equal([20d, 21d], samples.Select(s => s.NumericValue!.Value));
+    }
+
+    [Fact]
+    public async Task ReadRaw_OfAnUnknownTag_FailsWithTheServersRefusal()
+    {
+        await using var client = new HistorianClient(StandInServer.Options());
+
+        var error = await Assert.ThrowsAsync<InvalidOperationException>(() => client.ReadRawAsync("No.Such.Tag", Start, Start.AddMinutes(1), 10).ToListAsync().AsTask());
+        Assert.StartsWith("StartQuery2 failed", error.Message);
     }
 
     [Fact]
@@ -68,10 +77,11 @@ public sealed class ReadTests
     {
         await using var client = new HistorianClient(StandInServer.Options(transport));
 
-        var samples = await client.ReadAtTimeAsync(Tag, [Start.AddSeconds(15), Start.AddSeconds(65)]);
+        // Line1.Flow holds 12.5 at Start and 13 at Start + 15 min, where its slope turns.
+        var samples = await client.ReadAtTimeAsync("Line1.Flow", [Start.AddMinutes(7.5), Start.AddMinutes(15)]);
 
-        Assert.Equal([Start.AddSeconds(15), Start.AddSeconds(65)], samples.Select(s => s.TimestampUtc));
-        Assert.Equal([21.5, 26.5], samples.Select(s => Math.Round(s.NumericValue!.Value, 6)));
+        Assert.Equal([Start.AddMinutes(7.5), Start.AddMinutes(15)], samples.Select(s => s.TimestampUtc));
+        Assert.Equal([12.75, 13d], samples.Select(s => s.NumericValue!.Value));
     }
 
     [Fact]
@@ -88,7 +98,7 @@ public sealed class ReadTests
     [Fact]
     public async Task Reads_RejectBadArguments_BeforeAnyCall()
     {
-        // Nothing listens on this port, so any call that went out would fail differently.
+        // The checks throw at the call, before any request reaches the stand-in's live pipe.
         await using var client = new HistorianClient(new HistorianClientOptions { Host = "localhost", Port = 1 });
 
         Assert.Throws<ArgumentException>(() => client.ReadRawAsync(Tag, Start.AddMinutes(1), Start, 10));

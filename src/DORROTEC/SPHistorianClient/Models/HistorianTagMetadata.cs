@@ -6,5 +6,5 @@ public sealed record HistorianTagMetadata(
     HistorianDataType DataType,
     string? Description = null,
     string? EngineeringUnit = null,
-    double? MinRaw = null,
-    double? MaxRaw = null);
+    double? MinEng = null,
+    double? MaxEng = null);

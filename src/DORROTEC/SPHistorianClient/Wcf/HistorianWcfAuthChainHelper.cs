@@ -169,6 +169,19 @@ internal static class HistorianWcfAuthChainHelper
         }
     }
 
+    /// <summary>Ends the server session of <paramref name="clientHandle"/>; best-effort, like the channel cleanup.</summary>
+    internal static void CloseConnectionSafely(IHistoryServiceContract2 channel, uint clientHandle)
+    {
+        try
+        {
+            channel.CloseConnection(clientHandle);
+        }
+        catch
+        {
+            // Session cleanup is best-effort; the work's own result or exception wins.
+        }
+    }
+
     internal static void CloseFactorySafely<TChannel>(ChannelFactory<TChannel> factory)
     {
         try

@@ -14,7 +14,8 @@ namespace DORROTEC.SPHistorianClient.Wcf;
 internal static class HistorianWcfClientCredentialsHelper
 {
     /// <summary>
-    /// Applies service-certificate trust settings to the factory when untrusted server certificates are explicitly allowed.
+    /// Applies the configured UserName as the Windows transport credential, and service-certificate trust settings
+    /// when untrusted server certificates are explicitly allowed.
     /// </summary>
     public static void Configure<TChannel>(ChannelFactory<TChannel> factory, HistorianClientOptions options)
     {

@@ -15,12 +15,6 @@ internal sealed class HistorianWcfReadOrchestrator
     /// <summary>Events asked for per result page.</summary>
     private const uint EventPageSize = 1000;
 
-    /// <summary>QueryFormat of a raw request.</summary>
-    private const uint RawQueryFormat = 0;
-
-    /// <summary>QueryFormat of an aggregate request; SummaryType then carries the retrieval mode.</summary>
-    private const uint AggregateQueryFormat = 1;
-
     private readonly HistorianClientOptions _options;
 
     public HistorianWcfReadOrchestrator(HistorianClientOptions options)
@@ -29,17 +23,13 @@ internal sealed class HistorianWcfReadOrchestrator
     }
 
     public static HistorianDataQueryRequest BuildDataQueryRequest(string tag, DateTime startUtc, DateTime endUtc, int maxValues)
-        => new([tag], startUtc.ToUniversalTime(), endUtc.ToUniversalTime(), 0, checked((uint)maxValues), string.Empty)
-        {
-            QueryFormat = RawQueryFormat,
-        };
+        => new([tag], startUtc.ToUniversalTime(), endUtc.ToUniversalTime(), 0, checked((uint)maxValues), string.Empty);
 
     public static HistorianDataQueryRequest BuildAggregateQueryRequest(
         string tag, DateTime startUtc, DateTime endUtc, RetrievalMode mode, TimeSpan interval)
         => new([tag], startUtc.ToUniversalTime(), endUtc.ToUniversalTime(), 0, 0, string.Empty)
         {
-            QueryFormat = AggregateQueryFormat,
-            SummaryType = (uint)mode,
+            QueryType = (uint)mode,
             Resolution = interval,
         };
 
@@ -120,7 +110,8 @@ internal sealed class HistorianWcfReadOrchestrator
 
     /// <summary>
     /// Opens the authenticated History connection and runs <paramref name="work"/> on a Retrieval
-    /// channel with the context's client handle, while that connection is open.
+    /// channel with the context's client handle, while that connection is open; then closes the
+    /// server session.
     /// </summary>
     private T RunRetrieval<T>(uint connectionMode, Func<IRetrievalServiceContract4, uint, T> work, CancellationToken cancellationToken)
     {
@@ -133,7 +124,7 @@ internal sealed class HistorianWcfReadOrchestrator
             Guid.NewGuid(),
             cancellationToken,
             connectionMode,
-            (_, context) =>
+            (history, context) =>
             {
                 var factory = new ChannelFactory<IRetrievalServiceContract4>(retrievalBinding, retrievalAddress);
                 var channel = factory.CreateChannel();
@@ -145,6 +136,7 @@ internal sealed class HistorianWcfReadOrchestrator
                 {
                     HistorianWcfAuthChainHelper.CloseChannelSafely((ICommunicationObject)channel);
                     HistorianWcfAuthChainHelper.CloseFactorySafely(factory);
+                    HistorianWcfAuthChainHelper.CloseConnectionSafely(history, context.ClientHandle);
                 }
             });
         return result;

@@ -136,8 +136,8 @@ internal static class HistorianWcfTagClient
             DataType: MapDataType(parsed.NativeDataTypeDescriptor),
             Description: parsed.Description,
             EngineeringUnit: parsed.EngineeringUnit,
-            MinRaw: parsed.MinEU,
-            MaxRaw: parsed.MaxEU);
+            MinEng: parsed.MinEU,
+            MaxEng: parsed.MaxEU);
     }
 
     internal static HistorianTagInfoResponse GetTagInfoForDescriptorProbe(

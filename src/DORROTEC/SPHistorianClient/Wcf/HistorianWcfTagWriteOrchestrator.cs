@@ -6,7 +6,7 @@ namespace DORROTEC.SPHistorianClient.Wcf;
 /// <summary>
 /// Tag writes: an authenticated open in write mode, then the draft step (EnsureTags or DeleteTags)
 /// and, when it succeeds, the publish step (StartJob with an empty job buffer), which deploys every
-/// pending draft.
+/// pending draft. The server session is closed at the end.
 /// </summary>
 internal sealed class HistorianWcfTagWriteOrchestrator
 {
@@ -66,9 +66,16 @@ internal sealed class HistorianWcfTagWriteOrchestrator
                 HistorianWcfAuthChainHelper.NativeIntegratedWriteEnabledConnectionMode,
                 (channel, context) =>
                 {
-                    // StartJob takes the handle as a string: the context key the token rounds send.
-                    published = draftStep(channel, context.ClientHandle)
-                        && channel.StartJob(context.ContextKey.ToString("D").ToUpperInvariant(), [], out _, out _);
+                    try
+                    {
+                        // StartJob takes the handle as a string: the context key the token rounds send.
+                        published = draftStep(channel, context.ClientHandle)
+                            && channel.StartJob(context.ContextKey.ToString("D").ToUpperInvariant(), [], out _, out _);
+                    }
+                    finally
+                    {
+                        HistorianWcfAuthChainHelper.CloseConnectionSafely(channel, context.ClientHandle);
+                    }
                 });
             return published;
         }, cancellationToken);
