@@ -197,9 +197,14 @@ internal sealed class HistorianStore
                 return Outcome.Failure(ErrorBadHandle);
             }
 
-            if (mode != EventMode || eventCount == 0)
+            if (mode != EventMode)
             {
-                return Outcome.Failure(mode != EventMode ? ErrorNotSupported : ErrorBadArgument);
+                return Outcome.Failure(ErrorNotSupported);
+            }
+
+            if (eventCount == 0)
+            {
+                return Outcome.Failure(ErrorBadArgument);
             }
 
             return AddQuery(WireFormat.EncodeEventPages(_events.Where(e => e.Time >= startUtc && e.Time <= endUtc).ToList(), eventCount));
