@@ -20,8 +20,9 @@ internal sealed class StoredTag
     public List<(DateTime Time, double Value)> Samples { get; } = [];
 }
 
+/// <summary>An event; one with no received time is sent with the all-ones (unset) FILETIME.</summary>
 internal sealed record StoredEvent(
-    Guid Id, DateTime Time, DateTime ReceivedTime, string Type, string Source, string Namespace, int Revision,
+    Guid Id, DateTime Time, DateTime? ReceivedTime, string Type, string Source, string Namespace, int Revision,
     Dictionary<string, JsonElement>? Properties);
 
 /// <summary>Outcome of an operation: success, its output and, on failure, a native error buffer.</summary>

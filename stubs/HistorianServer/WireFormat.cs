@@ -196,7 +196,7 @@ internal static class WireFormat
             var properties = new List<(string Name, byte Type, byte[] Value)>
             {
                 ("alarm_id", 0x10, stored.Id.ToByteArray()),
-                ("receivedtime", 0x18, BitConverter.GetBytes(stored.ReceivedTime.ToFileTimeUtc())),
+                ("receivedtime", 0x18, BitConverter.GetBytes(stored.ReceivedTime?.ToFileTimeUtc() ?? -1L)),
                 ("source_processvariable", 0x43, Utf16Value(stored.Source)),
                 ("namespace", 0x43, Utf16Value(stored.Namespace)),
                 ("revisionversion", 0x31, BitConverter.GetBytes(stored.Revision)),

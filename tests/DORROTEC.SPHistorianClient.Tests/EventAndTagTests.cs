@@ -15,13 +15,15 @@ public sealed class EventAndTagTests
 
         var events = await client.ReadEventsAsync(Start, Start.AddHours(1)).ToListAsync();
 
-        Assert.Equal(["Alarm.Set", "Alarm.Clear"], events.Select(e => e.Type));
+        Assert.Equal(["Alarm.Set", "Alarm.Clear", "Operator.Action"], events.Select(e => e.Type));
         var set = events[0];
         Assert.Equal(new Guid("3f2504e0-4f89-11d3-9a0c-0305e82c3301"), set.Id);
         Assert.Equal((Start.AddMinutes(5), Start.AddMinutes(5).AddSeconds(1)), (set.EventTimeUtc, set.ReceivedTimeUtc));
         Assert.Equal(("Reactor.Temp", "Plant.Area1", (ushort)0), (set.SourceName, set.Namespace, set.RevisionVersion));
         Assert.Equal((500, "Temperature high", false), (set.Properties["priority"], set.Properties["message"], set.Properties["acked"]));
         Assert.Equal(1, events[1].RevisionVersion);
+        // The last event's received time is the unset all-ones FILETIME: it falls back to the event time.
+        Assert.Equal(Start.AddMinutes(30), events[2].ReceivedTimeUtc);
     }
 
     [Theory]

@@ -82,6 +82,20 @@ public sealed class ReadTests
 
         Assert.Equal([Start.AddMinutes(7.5), Start.AddMinutes(15)], samples.Select(s => s.TimestampUtc));
         Assert.Equal([12.75, 13d], samples.Select(s => s.NumericValue!.Value));
+
+        // A time of unspecified kind, as parsed values carry, names that UTC instant on a host east of UTC too.
+        Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            var sample = Assert.Single(await client.ReadAtTimeAsync("Line1.Flow", [DateTime.SpecifyKind(Start.AddMinutes(7.5), DateTimeKind.Unspecified)]));
+            Assert.Equal((Start.AddMinutes(7.5), 12.75), (sample.TimestampUtc, sample.NumericValue!.Value));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", null);
+            TimeZoneInfo.ClearCachedData();
+        }
     }
 
     [Fact]

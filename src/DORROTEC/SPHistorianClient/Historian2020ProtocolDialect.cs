@@ -1,5 +1,6 @@
 using DORROTEC.SPHistorianClient.Grpc;
 using DORROTEC.SPHistorianClient.Models;
+using DORROTEC.SPHistorianClient.Protocol;
 using DORROTEC.SPHistorianClient.Wcf;
 
 namespace DORROTEC.SPHistorianClient;
@@ -53,7 +54,7 @@ internal sealed class Historian2020ProtocolDialect
             samples.Add(sample);
         }
 
-        yield return new HistorianBlock(tag, startUtc.ToUniversalTime(), endUtc.ToUniversalTime(), samples);
+        yield return new HistorianBlock(tag, HistorianProtocolFacts.ToQueryUtc(startUtc), HistorianProtocolFacts.ToQueryUtc(endUtc), samples);
     }
 
     public IAsyncEnumerable<HistorianEvent> ReadEventsAsync(DateTime startUtc, DateTime endUtc, CancellationToken cancellationToken)

@@ -175,12 +175,12 @@ public sealed class HistorianClient : IAsyncDisposable
         => ValueTask.CompletedTask;
 
     /// <summary>
-    /// Both ends are converted to UTC before comparing, so Local and Utc kinds can be mixed; equal
-    /// start and end is allowed.
+    /// Both ends are converted to UTC before comparing (an Unspecified kind counts as UTC), so kinds
+    /// can be mixed; equal start and end is allowed.
     /// </summary>
     private static void ValidateTimeRange(DateTime startUtc, DateTime endUtc)
     {
-        if (startUtc.ToUniversalTime() > endUtc.ToUniversalTime())
+        if (HistorianProtocolFacts.ToQueryUtc(startUtc) > HistorianProtocolFacts.ToQueryUtc(endUtc))
         {
             throw new ArgumentException("Start time must be less than or equal to end time.");
         }

@@ -8,6 +8,7 @@ using ElleLix.Grpc.Contract.Retrieval;
 using Google.Protobuf;
 using Grpc.Core;
 using DORROTEC.SPHistorianClient.Models;
+using DORROTEC.SPHistorianClient.Protocol;
 using DORROTEC.SPHistorianClient.Wcf;
 
 namespace DORROTEC.SPHistorianClient.Grpc;
@@ -120,9 +121,9 @@ internal sealed class HistorianGrpcReadOrchestrator
         foreach (var timestampUtc in timestampsUtc)
         {
             cancellationToken.ThrowIfCancellationRequested();
-            // Local or unspecified times are converted to UTC here, so callers may pass any kind
-            // and still hit the intended instant.
-            var utc = timestampUtc.ToUniversalTime();
+            // Local times are converted to UTC here and unspecified ones are taken as UTC, so
+            // callers may pass any kind and still hit the intended instant.
+            var utc = HistorianProtocolFacts.ToQueryUtc(timestampUtc);
             // Each timestamp gets its own query over a window of 1 tick either side. For example,
             // a time of t asks for t-1 tick to t+1 tick with a 2-tick interval, so the
             // Interpolated retrieval should yield a single row at t.

@@ -87,8 +87,8 @@ internal static class HistorianEventRowProtocol
         // marker u32 | row_version u16 | event_time filetime | rest of the
         // 30-byte fixed header | compact-ascii eventType | u16 property_count |
         // repeated property_name compact-ascii + property_value.
-        var eventTimeUtc = DateTime.FromFileTimeUtc(
-            BinaryPrimitives.ReadInt64LittleEndian(buffer.Slice(cursor + 6, 8)));
+        if (!TryReadFiletime(buffer.Slice(cursor + 6, 8), out var eventTimeUtc))
+            return false;
 
         if (!TryReadCompactAsciiString(buffer, cursor + RowFixedHeaderSize, out var eventType, out var position))
             return false;
@@ -200,14 +200,14 @@ internal static class HistorianEventRowProtocol
             return false;
 
         var valueBytes = buffer.Slice(valueStart, valueLength);
-        // A known type code with an unexpected length, or any unknown code, keeps the raw bytes as
-        // byte[], so callers must handle values that are not the typed form.
+        // A known type code with an unexpected length, a FILETIME out of DateTime's range, or any
+        // unknown code keeps the raw bytes as byte[], so callers must handle values that are not
+        // the typed form.
         value = valueType switch
         {
             ValueTypeBool when valueLength >= 1 => valueBytes[0] != 0,
             ValueTypeGuid when valueLength == 16 => new Guid(valueBytes),
-            ValueTypeFiletime when valueLength == 8 => DateTime.FromFileTimeUtc(
-                BinaryPrimitives.ReadInt64LittleEndian(valueBytes)),
+            ValueTypeFiletime when valueLength == 8 && TryReadFiletime(valueBytes, out var filetime) => filetime,
             ValueTypeInt32 when valueLength == 4 => BinaryPrimitives.ReadInt32LittleEndian(valueBytes),
             ValueTypeUtf16String when valueLength >= 2 => DecodeUtf16String(valueBytes),
             _ => valueBytes.ToArray()
@@ -215,6 +215,18 @@ internal static class HistorianEventRowProtocol
 
         afterOffset = valueStart + valueLength;
         return true;
+    }
+
+    /// <summary>
+    /// A FILETIME that no DateTime can hold, negative or past the year 9999 (such as the all-ones
+    /// unset value), is not read.
+    /// </summary>
+    private static bool TryReadFiletime(ReadOnlySpan<byte> bytes, out DateTime value)
+    {
+        var fileTime = BinaryPrimitives.ReadInt64LittleEndian(bytes);
+        var valid = fileTime >= 0 && fileTime <= DateTime.MaxValue.ToFileTimeUtc();
+        value = valid ? DateTime.FromFileTimeUtc(fileTime) : default;
+        return valid;
     }
 
     private static string DecodeUtf16String(ReadOnlySpan<byte> valueBytes)

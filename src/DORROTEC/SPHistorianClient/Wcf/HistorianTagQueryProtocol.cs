@@ -92,8 +92,8 @@ internal static class HistorianTagQueryProtocol
     {
         // GetTagInfoFromName returns a bare TagInfo record (no leading uint32 count).
         var cursor = 0;
-        // Unlike the list reply, there is no count prefix and no check for trailing bytes, since
-        // the record reads to the end of the buffer.
+        // Unlike the list reply, there is no count prefix and no check for bytes after the
+        // record.
         return ParseTagInfoRecord(response, ref cursor);
     }
 
@@ -208,10 +208,10 @@ internal static class HistorianTagQueryProtocol
         var interpolationType = response[cursor++];
 
         // A missing range or unit comes back as null, never as zero or empty.
-        var (minEU, maxEU, engineeringUnit) = TryReadAnalogTrailing(response.Slice(cursor));
-        // The analog scan consumes everything after the four class bytes, so a record parsed here
-        // always leaves the cursor at the end of the buffer.
-        cursor = response.Length;
+        var (minEU, maxEU, engineeringUnit, analogLength) = TryReadAnalogTrailing(response.Slice(cursor));
+        // The record ends after the last analog field the scan took, so the next record of a list
+        // starts there; a record with neither field reads to the end of the buffer.
+        cursor += analogLength;
 
         return new HistorianTagInfoResponse(
             TagName: tagName,
@@ -237,13 +237,15 @@ internal static class HistorianTagQueryProtocol
     ///   that does not parse as a number becomes <c>EngineeringUnit</c>.</item>
     /// <item>The first pair of little-endian IEEE-754 doubles, at any byte alignment, that is finite,
     ///   within +/-1e15, ordered and not both zero becomes <c>MinEU</c> and <c>MaxEU</c>.</item>
+    /// <item><c>Length</c> is where the later of those two ends, or all the bytes when neither is found.</item>
     /// </list>
     /// </summary>
-    private static (double? MinEU, double? MaxEU, string? EngineeringUnit) TryReadAnalogTrailing(ReadOnlySpan<byte> trailing)
+    private static (double? MinEU, double? MaxEU, string? EngineeringUnit, int Length) TryReadAnalogTrailing(ReadOnlySpan<byte> trailing)
     {
         double? minEU = null;
         double? maxEU = null;
         string? engineeringUnit = null;
+        var length = 0;
 
         // Strategy 1: marker-prefixed length-prefixed ASCII inside the trailing buffer. The scan
         // stops at the FIRST non-numeric ASCII hit; numeric matches are skipped.
@@ -289,6 +291,7 @@ internal static class HistorianTagQueryProtocol
             }
 
             engineeringUnit = asciiString;
+            length = asciiStart + charCount;
             break;
         }
 
@@ -330,11 +333,11 @@ internal static class HistorianTagQueryProtocol
 
                 minEU = docMinEU;
                 maxEU = docMaxEU;
-                return (minEU, maxEU, engineeringUnit);
+                return (minEU, maxEU, engineeringUnit, Math.Max(length, candidateOffset + 16));
             }
         }
 
-        return (minEU, maxEU, engineeringUnit);
+        return (minEU, maxEU, engineeringUnit, length == 0 ? trailing.Length : length);
     }
 
     private static bool TryReadDouble(ReadOnlySpan<byte> buffer, int offset, out double value)

@@ -8,7 +8,7 @@ internal sealed record ValidateClientCredentialResponse(bool Continue, byte[] To
 
 internal static class HistorianWcfAuthenticationProtocol
 {
-    private const uint NativeNtlmNegotiateVersionFlag = 0x00100000;
+    private const uint NativeNtlmNegotiateVersionFlag = 0x02000000;
 
     public static byte[] WrapValidateClientCredentialToken(bool isFirstRound, ReadOnlySpan<byte> token)
     {
@@ -22,7 +22,7 @@ internal static class HistorianWcfAuthenticationProtocol
     }
 
     //
-    // Sets the NTLMSSP negotiate flag 0x00100000 on a Type 1 (negotiate)
+    // Sets the NTLMSSP negotiate-version flag 0x02000000 on a Type 1 (negotiate)
     // message; the rest of the token is left untouched.
     //
     public static bool TryApplyNativeNtlmNegotiateVersionFlag(Span<byte> token)

@@ -80,6 +80,9 @@ internal sealed class HistorianWcfMessageCaptureBehavior : IEndpointBehavior
                 // A message can be read only once, so it is buffered here; one copy is consumed by
                 // the encoder and a fresh one replaces the caller's message.
                 MessageBuffer buffer = message.CreateBufferedCopy(int.MaxValue);
+                // The caller's message is replaced before the encoder runs, so a failing re-encode
+                // never leaves the channel an already-read message to send or return.
+                message = buffer.CreateMessage();
                 Message serializableCopy = buffer.CreateMessage();
                 using MemoryStream stream = new();
                 // The body is re-encoded with the binary message encoder, so the recorded bytes
@@ -89,9 +92,6 @@ internal sealed class HistorianWcfMessageCaptureBehavior : IEndpointBehavior
                     .Encoder
                     .WriteMessage(serializableCopy, stream);
                 byte[] bodyBytes = stream.ToArray();
-                // Replacing the ref message must come after the copy is consumed, or the channel
-                // would send or return an already-read message.
-                message = buffer.CreateMessage();
                 string action = message.Headers.Action ?? "<no-action>";
                 var record = new
                 {

@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.ServiceModel;
 using DORROTEC.SPHistorianClient.Models;
+using DORROTEC.SPHistorianClient.Protocol;
 using DORROTEC.SPHistorianClient.Wcf.Contracts;
 
 namespace DORROTEC.SPHistorianClient.Wcf;
@@ -23,11 +24,11 @@ internal sealed class HistorianWcfReadOrchestrator
     }
 
     public static HistorianDataQueryRequest BuildDataQueryRequest(string tag, DateTime startUtc, DateTime endUtc, int maxValues)
-        => new([tag], startUtc.ToUniversalTime(), endUtc.ToUniversalTime(), 0, checked((uint)maxValues), string.Empty);
+        => new([tag], HistorianProtocolFacts.ToQueryUtc(startUtc), HistorianProtocolFacts.ToQueryUtc(endUtc), 0, checked((uint)maxValues), string.Empty);
 
     public static HistorianDataQueryRequest BuildAggregateQueryRequest(
         string tag, DateTime startUtc, DateTime endUtc, RetrievalMode mode, TimeSpan interval)
-        => new([tag], startUtc.ToUniversalTime(), endUtc.ToUniversalTime(), 0, 0, string.Empty)
+        => new([tag], HistorianProtocolFacts.ToQueryUtc(startUtc), HistorianProtocolFacts.ToQueryUtc(endUtc), 0, 0, string.Empty)
         {
             QueryType = (uint)mode,
             Resolution = interval,
@@ -78,7 +79,7 @@ internal sealed class HistorianWcfReadOrchestrator
                 foreach (var timestampUtc in timestampsUtc)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
-                    var utc = timestampUtc.ToUniversalTime();
+                    var utc = HistorianProtocolFacts.ToQueryUtc(timestampUtc);
                     var rows = RunAggregateQuery(
                         retrieval, handle, tag, utc - TimeSpan.FromTicks(1), utc + TimeSpan.FromTicks(1),
                         RetrievalMode.Interpolated, TimeSpan.FromTicks(2));
@@ -98,7 +99,7 @@ internal sealed class HistorianWcfReadOrchestrator
     {
         var events = await Task.Run(
             () => RunRetrieval(HistorianWcfAuthChainHelper.NativeIntegratedEventConnectionMode, (retrieval, handle) =>
-                RunEventQuery(retrieval, handle, startUtc.ToUniversalTime(), endUtc.ToUniversalTime()),
+                RunEventQuery(retrieval, handle, HistorianProtocolFacts.ToQueryUtc(startUtc), HistorianProtocolFacts.ToQueryUtc(endUtc)),
                 cancellationToken),
             cancellationToken).ConfigureAwait(false);
         foreach (var historianEvent in events)

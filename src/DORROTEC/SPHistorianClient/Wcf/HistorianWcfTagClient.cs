@@ -333,6 +333,7 @@ internal static class HistorianWcfTagClient
             IHistoryServiceContract2? historyChannel = null;
             ChannelFactory<IRetrievalServiceContract2>? retrievalFactory = null;
             IRetrievalServiceContract2? retrievalChannel = null;
+            HistorianLegacyOpen2Output? issuedOpen = null;
             try
             {
                 historyFactory = new ChannelFactory<IHistoryServiceContract2>(binding, endpoint);
@@ -369,6 +370,8 @@ internal static class HistorianWcfTagClient
                         $"OpenConnection2 failed for tag browse; native error code {errorCode}.");
                 }
 
+                issuedOpen = parsedOpen;
+
                 // The retrieval channel is a second connection on the Retr endpoint. It carries
                 // the handle issued by the history endpoint, so the history channel must stay open
                 // for the session's lifetime.
@@ -384,6 +387,12 @@ internal static class HistorianWcfTagClient
             }
             catch
             {
+                // A handle the server issued is closed while the history channel still works.
+                if (issuedOpen is not null)
+                {
+                    HistorianWcfAuthChainHelper.CloseConnectionSafely(historyChannel!, issuedOpen.Handle);
+                }
+
                 AbortOrClose(retrievalChannel);
                 AbortOrClose(retrievalFactory);
                 AbortOrClose(historyChannel);
