@@ -72,11 +72,19 @@ internal static class HistorianWcfStatusClient
             clientHandle,
             CancellationToken.None,
             1026u,
-            (IHistoryServiceContract2 _, HistorianWcfAuthChainHelper.OpenConnectionContext context) =>
+            (IHistoryServiceContract2 history, HistorianWcfAuthChainHelper.OpenConnectionContext context) =>
             {
                 // This runs inside the authenticated open and uses the context's uint handle, not
-                // the Guid. If the callback never runs, the method returns null.
-                result = QuerySystemParameter(statusBinding, statusEndpoint, context.ClientHandle, parameterName);
+                // the Guid. If the callback never runs, the method returns null. The server session
+                // is closed afterwards, also when the Stat call fails.
+                try
+                {
+                    result = QuerySystemParameter(statusBinding, statusEndpoint, context.ClientHandle, parameterName);
+                }
+                finally
+                {
+                    HistorianWcfAuthChainHelper.CloseConnectionSafely(history, context.ClientHandle);
+                }
             });
 
         return result;
