@@ -407,15 +407,7 @@ internal static class HistorianWcfTagClient
         /// </summary>
         public void Dispose()
         {
-            try
-            {
-                _historyChannel.CloseConnection(Handle);
-            }
-            catch
-            {
-                // Session cleanup is best-effort.
-            }
-
+            HistorianWcfAuthChainHelper.CloseConnectionSafely(_historyChannel, Handle);
             AbortOrClose(RetrievalChannel);
             AbortOrClose(_retrievalFactory);
             AbortOrClose(_historyChannel);
