@@ -7,8 +7,8 @@ namespace DORROTEC.SPHistorianClient.Grpc;
 internal static class HistorianGrpcChannelFactory
 {
     internal static int ResolvePort(HistorianClientOptions options) =>
-        options.Port == 32568
-            ? 32565
+        options.Port == HistorianClientOptions.DefaultPort
+            ? HistorianClientOptions.DefaultGrpcPort
             : options.Port;
 
     internal static string ResolveAddress(HistorianClientOptions options)

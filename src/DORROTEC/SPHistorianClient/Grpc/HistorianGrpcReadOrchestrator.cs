@@ -186,7 +186,7 @@ internal sealed class HistorianGrpcReadOrchestrator
             _options,
             cancellationToken);
 
-        var openRequest = HistorianNativeHandshake.BuildOpenConnection3Request(_options.Host, clientId, 1026u);
+        var openRequest = HistorianNativeHandshake.BuildOpenConnection3Request(_options.Host, clientId, HistorianWcfAuthChainHelper.NativeIntegratedReadOnlyConnectionMode);
         var openResponse = client.OpenConnection(
             new OpenConnectionRequest { BtConnectionRequest = ByteString.CopyFrom(openRequest) },
             connection.Metadata,

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DORROTEC.SPHistorianClient.Protocol;
 
 namespace DORROTEC.SPHistorianClient.Wcf;
 
@@ -65,7 +66,7 @@ internal sealed record HistorianDataQueryRequest(
     /// <summary>
     /// Gets or initializes the time zone identifier.
     /// </summary>
-    public string TimeZone { get; init; } = "UTC";
+    public string TimeZone { get; init; } = HistorianProtocolFacts.QueryTimezone;
 
     /// <summary>
     /// Gets or initializes the version type.

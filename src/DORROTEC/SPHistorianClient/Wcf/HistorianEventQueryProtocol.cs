@@ -1,5 +1,6 @@
 using System.Text;
 using System.Security.Cryptography;
+using DORROTEC.SPHistorianClient.Protocol;
 
 namespace DORROTEC.SPHistorianClient.Wcf;
 
@@ -51,7 +52,7 @@ internal static class HistorianEventQueryProtocol
         // Field order here is fixed: filter block, this 32-bit value, time zone, metadata
         // namespace, trailing zero. Moving any of them shifts every later offset.
         writer.Write((uint)65536);
-        WriteHistorianString(writer, "UTC");
+        WriteHistorianString(writer, HistorianProtocolFacts.QueryTimezone);
         WriteMetadataNamespace(writer);
         writer.Write((uint)0);
 
@@ -89,13 +90,13 @@ internal static class HistorianEventQueryProtocol
         writer.Write((ushort)1);
         if (writeTimeZoneBeforeFilter)
         {
-            WriteHistorianString(writer, "UTC");
+            WriteHistorianString(writer, HistorianProtocolFacts.QueryTimezone);
             writeFilters(writer);
         }
         else
         {
             writeFilters(writer);
-            WriteHistorianString(writer, "UTC");
+            WriteHistorianString(writer, HistorianProtocolFacts.QueryTimezone);
         }
 
         var requestBuffer = stream.ToArray();

@@ -179,8 +179,8 @@ internal static class HistorianTagWriteProtocol
 
         using var stream = new MemoryStream();
         using var writer = new BinaryWriter(stream);
-        writer.Write((ushort)0x6751);
-        writer.Write((ushort)0x0001);
+        writer.Write(HistorianTagQueryProtocol.NativeStartTagQueryMarker);
+        writer.Write(HistorianTagQueryProtocol.NativeStartTagQueryVersion);
         writer.Write(checked((uint)tagNames.Count));
         foreach (var tagName in tagNames)
         {

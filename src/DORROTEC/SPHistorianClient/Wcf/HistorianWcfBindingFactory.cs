@@ -127,17 +127,17 @@ internal static class HistorianWcfBindingFactory
             case HistorianTransport.LocalPipe:
                 var pipeHistorianBinding = CreateMdasNetNamedPipeBinding(effectiveWcfTimeout);
                 var pipeRetrievalBinding = CreateMdasNetNamedPipeBinding(effectiveWcfTimeout);
-                var pipeHistorianAddress = CreatePipeEndpointAddress(options.Host, "Hist");
-                var pipeRetrievalAddress = CreatePipeEndpointAddress(options.Host, "Retr");
+                var pipeHistorianAddress = CreatePipeEndpointAddress(options.Host, HistorianWcfServiceNames.History);
+                var pipeRetrievalAddress = CreatePipeEndpointAddress(options.Host, HistorianWcfServiceNames.Retrieval);
                 return (pipeHistorianBinding, pipeHistorianAddress, pipeRetrievalBinding, pipeRetrievalAddress);
             case HistorianTransport.RemoteTcpIntegrated:
             {
                 var historianBinding = CreateMdasNetTcpWindowsBinding(effectiveWcfTimeout);
                 var retrievalBinding = CreateMdasNetTcpBinding(effectiveWcfTimeout);
                 var historianAddress = CreateEndpointAddress(options.Host, options.Port,
-                    "Hist-Integrated");
+                    HistorianWcfServiceNames.HistoryIntegrated);
                 var retrievalAddress = CreateEndpointAddress(options.Host, options.Port,
-                    "Retr");
+                    HistorianWcfServiceNames.Retrieval);
                 return (historianBinding, historianAddress, retrievalBinding, retrievalAddress);
             }
             case HistorianTransport.RemoteTcpCertificate:
@@ -145,9 +145,9 @@ internal static class HistorianWcfBindingFactory
                 var historianBinding = CreateMdasNetTcpCertificateBinding(effectiveWcfTimeout);
                 var retrievalBinding = CreateMdasNetTcpBinding(effectiveWcfTimeout);
                 var historianAddress = CreateEndpointAddress(options.Host, options.Port,
-                    "HistCert", options.ServerDnsIdentity);
+                    HistorianWcfServiceNames.HistoryCertificate, options.ServerDnsIdentity);
                 var retrievalAddress = CreateEndpointAddress(options.Host, options.Port,
-                    "Retr");
+                    HistorianWcfServiceNames.Retrieval);
                 return (historianBinding, historianAddress, retrievalBinding, retrievalAddress);
             }
             default:

@@ -34,7 +34,7 @@ internal static class HistorianWcfProbe
             // instead of returning false.
             WcfServiceVersion history = ProbeService<IHistoryServiceContract>(
                 options,
-                "Hist",
+                HistorianWcfServiceNames.History,
                 channel =>
                 {
                     var returnCode = channel.GetInterfaceVersion(out uint interfaceVersion);
@@ -44,7 +44,7 @@ internal static class HistorianWcfProbe
 
             WcfServiceVersion retrieval = ProbeService<IRetrievalServiceContract>(
                 options,
-                "Retr",
+                HistorianWcfServiceNames.Retrieval,
                 channel =>
                 {
                     var returnCode = channel.GetInterfaceVersion(out uint interfaceVersion);
@@ -54,7 +54,7 @@ internal static class HistorianWcfProbe
 
             WcfServiceVersion status = ProbeService<IStatusServiceContract>(
                 options,
-                "Stat",
+                HistorianWcfServiceNames.Status,
                 channel =>
                 {
                     var returnCode = channel.GetInterfaceVersion(out uint interfaceVersion);

@@ -61,7 +61,7 @@ internal static class HistorianWcfStatusClient
         var clientHandle = Guid.NewGuid();
         var (binding, endpoint, _, _) = HistorianWcfBindingFactory.CreateBindingPair(options);
         var statusBinding = HistorianWcfBindingFactory.CreateAuxiliaryBinding(options);
-        var statusEndpoint = HistorianWcfBindingFactory.CreateAuxiliaryEndpointAddress(options, "Stat");
+        var statusEndpoint = HistorianWcfBindingFactory.CreateAuxiliaryEndpointAddress(options, HistorianWcfServiceNames.Status);
 
         string? result = null;
 
@@ -71,7 +71,7 @@ internal static class HistorianWcfStatusClient
             endpoint,
             clientHandle,
             CancellationToken.None,
-            1026u,
+            HistorianWcfAuthChainHelper.NativeIntegratedReadOnlyConnectionMode,
             (IHistoryServiceContract2 history, HistorianWcfAuthChainHelper.OpenConnectionContext context) =>
             {
                 // This runs inside the authenticated open and uses the context's uint handle, not
@@ -175,7 +175,7 @@ internal static class HistorianWcfStatusClient
                 endpoint,
                 clientHandle,
                 CancellationToken.None,
-                1026u,
+                HistorianWcfAuthChainHelper.NativeIntegratedReadOnlyConnectionMode,
                 null);
 
             // Open succeeded, so the host accepted the connection and authentication.

@@ -324,10 +324,10 @@ internal static class HistorianWcfTagClient
             var (binding, endpoint) = options.Transport == HistorianTransport.RemoteTcpCertificate
                 ? (
                     HistorianWcfBindingFactory.CreateMdasNetTcpCertificateBinding(options.RequestTimeout, 67_108_864L),
-                    HistorianWcfBindingFactory.CreateEndpointAddress(options.Host, options.Port, "HistCert", options.ServerDnsIdentity))
+                    HistorianWcfBindingFactory.CreateEndpointAddress(options.Host, options.Port, HistorianWcfServiceNames.HistoryCertificate, options.ServerDnsIdentity))
                 : (
                     HistorianWcfBindingFactory.CreateMdasNetTcpWindowsBinding(options.RequestTimeout, 67_108_864L),
-                    HistorianWcfBindingFactory.CreateEndpointAddress(options.Host, options.Port, "Hist-Integrated", null));
+                    HistorianWcfBindingFactory.CreateEndpointAddress(options.Host, options.Port, HistorianWcfServiceNames.HistoryIntegrated, null));
 
             ChannelFactory<IHistoryServiceContract2>? historyFactory = null;
             IHistoryServiceContract2? historyChannel = null;
@@ -377,7 +377,7 @@ internal static class HistorianWcfTagClient
                 // for the session's lifetime.
                 retrievalFactory = new ChannelFactory<IRetrievalServiceContract2>(
                     HistorianWcfBindingFactory.CreateMdasNetTcpBinding(options.RequestTimeout, 67_108_864L),
-                    HistorianWcfBindingFactory.CreateEndpointAddress(options.Host, options.Port, "Retr", null));
+                    HistorianWcfBindingFactory.CreateEndpointAddress(options.Host, options.Port, HistorianWcfServiceNames.Retrieval, null));
                 HistorianWcfClientCredentialsHelper.Configure(retrievalFactory, options);
                 retrievalFactory.Open();
                 retrievalChannel = retrievalFactory.CreateChannel();
@@ -444,7 +444,7 @@ internal static class HistorianWcfTagClient
                 ClientIPAddress: Array.Empty<byte>(),
                 ClientType: 4,
                 ClientVersion: 11,
-                InterfaceMode: 0x402,
+                InterfaceMode: HistorianWcfAuthChainHelper.NativeIntegratedReadOnlyConnectionMode,
                 RevisionNamespace: HistorianMetadataNamespace.Empty);
 
             return HistorianOpen2Protocol.SerializeLegacyVersion1(request);

@@ -12,7 +12,7 @@ namespace DORROTEC.SPHistorianClient.Wcf.Contracts;
 /// and message names, so they must match the server exactly; renaming a C# method or interface is
 /// safe only while these strings stay unchanged.
 /// </summary>
-[ServiceContract(Name = "Storage", Namespace = "aa")]
+[ServiceContract(Name = HistorianWcfServiceNames.Storage, Namespace = HistorianWcfServiceNames.Namespace)]
 internal interface IStorageServiceContract
 {
     [OperationContract(Name = "GetV")]
@@ -118,7 +118,7 @@ internal interface IStorageServiceContract
 /// endpoint contract; the version reported by GetInterfaceVersion decides which of the two
 /// interfaces a caller may use.
 /// </summary>
-[ServiceContract(Name = "Trx", Namespace = "aa")]
+[ServiceContract(Name = HistorianWcfServiceNames.Transaction, Namespace = HistorianWcfServiceNames.Namespace)]
 internal interface ITransactionServiceContract
 {
     [OperationContract(Name = "GetV")]
@@ -145,7 +145,7 @@ internal interface ITransactionServiceContract
 /// The "2" operations identify the session by a string handle and report failure through a false
 /// return plus an error buffer, unlike the first interface, which returns a uint status code.
 /// </summary>
-[ServiceContract(Name = "Trx", Namespace = "aa")]
+[ServiceContract(Name = HistorianWcfServiceNames.Transaction, Namespace = HistorianWcfServiceNames.Namespace)]
 internal interface ITransactionServiceContract2
 {
     [OperationContract(Name = "GetV")]
@@ -169,7 +169,7 @@ internal interface ITransactionServiceContract2
 
 #region Status Service Contracts
 
-[ServiceContract(Name = "Stat", Namespace = "aa")]
+[ServiceContract(Name = HistorianWcfServiceNames.Status, Namespace = HistorianWcfServiceNames.Namespace)]
 internal interface IStatusServiceContract
 {
     [OperationContract(Name = "GetV")]
@@ -190,7 +190,7 @@ internal interface IStatusServiceContract
 /// Inheriting IStatusServiceContract keeps the same "Stat" service name, so one channel of this
 /// type can call both the base operations and the later ones.
 /// </summary>
-[ServiceContract(Name = "Stat", Namespace = "aa")]
+[ServiceContract(Name = HistorianWcfServiceNames.Status, Namespace = HistorianWcfServiceNames.Namespace)]
 internal interface IStatusServiceContract2 : IStatusServiceContract
 {
     [OperationContract]
@@ -227,7 +227,7 @@ internal interface IStatusServiceContract2 : IStatusServiceContract
 /// with the same name in the base interfaces would collide, so every operation name has to be
 /// unique across the whole chain.
 /// </summary>
-[ServiceContract(Name = "Retr", Namespace = "aa")]
+[ServiceContract(Name = HistorianWcfServiceNames.Retrieval, Namespace = HistorianWcfServiceNames.Namespace)]
 internal interface IRetrievalServiceContract4 : IRetrievalServiceContract3, IRetrievalServiceContract2, IRetrievalServiceContract
 {
     /// <summary>
