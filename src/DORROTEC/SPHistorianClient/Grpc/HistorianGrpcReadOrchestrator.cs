@@ -162,7 +162,7 @@ internal sealed class HistorianGrpcReadOrchestrator
         // A fresh client id is generated per connection and used in both the token exchange and
         // the OpenConnection request. The two must match.
         var clientId = Guid.NewGuid();
-        var client = new ElleLix.Grpc.Contract.History.HistoryService.HistoryServiceClient(connection.Channel);
+        var client = new HistoryService.HistoryServiceClient(connection.Channel);
 
         // The interface version is requested before the token rounds. Its response is not
         // inspected; a failing call aborts the chain by throwing.

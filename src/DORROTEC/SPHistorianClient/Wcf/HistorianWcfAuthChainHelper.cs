@@ -70,7 +70,7 @@ internal static class HistorianWcfAuthChainHelper
             {
                 // The reported version is not used, but the call runs before the credential
                 // rounds, keeping the server-side step order.
-                channel.GetInterfaceVersion(out uint interfaceVersion);
+                channel.GetInterfaceVersion(out _);
                 // Token rounds must finish before OpenConnection2; they use the same contextKey
                 // that the open request carries.
                 RunValClRounds(channel, contextKey, options, cancellationToken);

@@ -120,20 +120,18 @@ internal static class HistorianWcfBindingFactory
 
     public static (Binding HistorianBinding, EndpointAddress HistorianAddress, Binding RetrievalBinding, EndpointAddress RetrievalAddress) CreateBindingPair(HistorianClientOptions options)
     {
-        var effectiveWcfTimeout = options.RequestTimeout;
-
         switch (options.Transport)
         {
             case HistorianTransport.LocalPipe:
-                var pipeHistorianBinding = CreateMdasNetNamedPipeBinding(effectiveWcfTimeout);
-                var pipeRetrievalBinding = CreateMdasNetNamedPipeBinding(effectiveWcfTimeout);
+                var pipeHistorianBinding = CreateMdasNetNamedPipeBinding(options.RequestTimeout);
+                var pipeRetrievalBinding = CreateMdasNetNamedPipeBinding(options.RequestTimeout);
                 var pipeHistorianAddress = CreatePipeEndpointAddress(options.Host, HistorianWcfServiceNames.History);
                 var pipeRetrievalAddress = CreatePipeEndpointAddress(options.Host, HistorianWcfServiceNames.Retrieval);
                 return (pipeHistorianBinding, pipeHistorianAddress, pipeRetrievalBinding, pipeRetrievalAddress);
             case HistorianTransport.RemoteTcpIntegrated:
             {
-                var historianBinding = CreateMdasNetTcpWindowsBinding(effectiveWcfTimeout);
-                var retrievalBinding = CreateMdasNetTcpBinding(effectiveWcfTimeout);
+                var historianBinding = CreateMdasNetTcpWindowsBinding(options.RequestTimeout);
+                var retrievalBinding = CreateMdasNetTcpBinding(options.RequestTimeout);
                 var historianAddress = CreateEndpointAddress(options.Host, options.Port,
                     HistorianWcfServiceNames.HistoryIntegrated);
                 var retrievalAddress = CreateEndpointAddress(options.Host, options.Port,
@@ -142,8 +140,8 @@ internal static class HistorianWcfBindingFactory
             }
             case HistorianTransport.RemoteTcpCertificate:
             {
-                var historianBinding = CreateMdasNetTcpCertificateBinding(effectiveWcfTimeout);
-                var retrievalBinding = CreateMdasNetTcpBinding(effectiveWcfTimeout);
+                var historianBinding = CreateMdasNetTcpCertificateBinding(options.RequestTimeout);
+                var retrievalBinding = CreateMdasNetTcpBinding(options.RequestTimeout);
                 var historianAddress = CreateEndpointAddress(options.Host, options.Port,
                     HistorianWcfServiceNames.HistoryCertificate, options.ServerDnsIdentity);
                 var retrievalAddress = CreateEndpointAddress(options.Host, options.Port,
@@ -200,13 +198,11 @@ internal static class HistorianWcfBindingFactory
     public static Binding CreateAuxiliaryBinding(HistorianClientOptions options)
     {
         ArgumentNullException.ThrowIfNull(options);
-        var effectiveWcfTimeout = options.RequestTimeout;
-
         return options.Transport switch
         {
-            HistorianTransport.LocalPipe => CreateMdasNetNamedPipeBinding(effectiveWcfTimeout),
-            HistorianTransport.RemoteTcpIntegrated => CreateMdasNetTcpBinding(effectiveWcfTimeout),
-            HistorianTransport.RemoteTcpCertificate => CreateMdasNetTcpBinding(effectiveWcfTimeout),
+            HistorianTransport.LocalPipe => CreateMdasNetNamedPipeBinding(options.RequestTimeout),
+            HistorianTransport.RemoteTcpIntegrated => CreateMdasNetTcpBinding(options.RequestTimeout),
+            HistorianTransport.RemoteTcpCertificate => CreateMdasNetTcpBinding(options.RequestTimeout),
             _ => throw new NotSupportedException($"Transport {options.Transport} is not supported.")
         };
     }

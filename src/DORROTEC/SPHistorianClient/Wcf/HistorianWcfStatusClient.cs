@@ -72,7 +72,7 @@ internal static class HistorianWcfStatusClient
             clientHandle,
             CancellationToken.None,
             HistorianWcfAuthChainHelper.NativeIntegratedReadOnlyConnectionMode,
-            (IHistoryServiceContract2 history, HistorianWcfAuthChainHelper.OpenConnectionContext context) =>
+            (history, context) =>
             {
                 // This runs inside the authenticated open and uses the context's uint handle, not
                 // the Guid. If the callback never runs, the method returns null. The server session
@@ -133,18 +133,18 @@ internal static class HistorianWcfStatusClient
             // channel still lets the factory be released.
             try
             {
-                if (((ICommunicationObject)statusFactory).State == CommunicationState.Faulted)
+                if (statusFactory.State == CommunicationState.Faulted)
                 {
-                    ((ICommunicationObject)statusFactory).Abort();
+                    statusFactory.Abort();
                 }
                 else
                 {
-                    ((ICommunicationObject)statusFactory).Close();
+                    statusFactory.Close();
                 }
             }
             catch
             {
-                try { ((ICommunicationObject)statusFactory).Abort(); } catch { }
+                try { statusFactory.Abort(); } catch { }
             }
         }
     }

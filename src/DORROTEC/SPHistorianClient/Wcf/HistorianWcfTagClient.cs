@@ -81,10 +81,8 @@ internal static class HistorianWcfTagClient
         // moreData, so a single-page result still takes exactly one call.
         do
         {
-            byte[] buffer;
-            uint bufferSize;
             returnCode = session.RetrievalChannel.GetLikeTagnames(
-                session.Handle, out buffer, out bufferSize, out moreData);
+                session.Handle, out var buffer, out var bufferSize, out moreData);
             if (returnCode != 0)
             {
                 throw new InvalidOperationException(
