@@ -203,7 +203,7 @@ internal sealed class HistorianGrpcReadOrchestrator
 
         // This handle must be passed as UiHandle on every later retrieval call made on this
         // connection.
-        return HistorianNativeHandshake.ParseOpenConnectionResponse(responseBytes).RetStatus;
+        return HistorianNativeHandshake.ParseOpenConnectionResponse(responseBytes).ClientHandle;
     }
 
     /// <summary>StartQuery → drain GetNextQueryResultBuffer → EndQuery.</summary>

@@ -127,7 +127,7 @@ internal static class HistorianEventRowProtocol
         var sourceName = TryGetString(properties, "source_processvariable")
             ?? TryGetString(properties, "source_object")
             ?? string.Empty;
-        var providerEx = TryGetString(properties, "namespace")
+        var eventNamespace = TryGetString(properties, "namespace")
             ?? TryGetString(properties, "provider_system")
             ?? string.Empty;
         var revisionOrdinal = TryGetInt32(properties, "revisionversion");
@@ -142,7 +142,7 @@ internal static class HistorianEventRowProtocol
             arrivedTimeUtc,
             eventType,
             sourceName,
-            providerEx,
+            eventNamespace,
             revisionVersion,
             properties);
     }

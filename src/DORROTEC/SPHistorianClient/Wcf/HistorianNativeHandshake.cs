@@ -11,7 +11,7 @@ namespace DORROTEC.SPHistorianClient.Wcf;
 ///   2. Building the native OpenConnection3 version 6 request with the ContextKey.
 ///
 ///   3. Parsing the OpenConnection response:
-///      status byte + UInt32 retstatus + 16-byte ContextKey.
+///      status byte + UInt32 client handle + 16-byte storage session id.
 /// </summary>
 internal static class HistorianNativeHandshake
 {
@@ -19,9 +19,9 @@ internal static class HistorianNativeHandshake
     private const int CredentialBlockSizeBytes = 1026; // 513 UTF-16 elements (512 buffer units + null)
 
     /// <summary>
-    /// The context key is optional, so five bytes is enough for a response to be accepted.
+    /// The storage session id is optional, so five bytes is enough for a response to be accepted.
     /// </summary>
-    private const int OpenConnectionMinResponseLength = 5; // 1 status + 4 retstatus
+    private const int OpenConnectionMinResponseLength = 5; // 1 status + 4 client handle
 
     /// <summary>Maximum credential token exchange rounds before failing.</summary>
     private const int MaxTokenRounds = 8;
@@ -156,13 +156,13 @@ internal static class HistorianNativeHandshake
     }
 
     /// <summary>
-    /// Parses the OpenConnection response and returns the retstatus code and context key.
+    /// Parses the OpenConnection response and returns the client handle and storage session id.
     /// Response layout:
     ///   byte[0]     = entry_is_still_valid
-    ///   bytes[1:5]  = retstatus (UInt32 LE)
-    ///   bytes[5:21] = ContextKey (16 bytes, when present)
+    ///   bytes[1:5]  = client handle (UInt32 LE)
+    ///   bytes[5:21] = storage session id (16 bytes, when present)
     /// </summary>
-    public static (uint RetStatus, Guid ContextKey) ParseOpenConnectionResponse(
+    public static (uint ClientHandle, Guid StorageSessionId) ParseOpenConnectionResponse(
         ReadOnlySpan<byte> response)
     {
         if (response.Length < OpenConnectionMinResponseLength)
@@ -172,17 +172,17 @@ internal static class HistorianNativeHandshake
         }
 
         // bytes[0] = entry_is_still_valid
-        // bytes[1:5] = retstatus (UInt32 LE)
-        // bytes[5:21] = ContextKey (16-byte Guid)
-        var retStatus = BinaryPrimitives.ReadUInt32LittleEndian(response[1..5]);
+        // bytes[1:5] = client handle (UInt32 LE)
+        // bytes[5:21] = storage session id (16-byte Guid)
+        var clientHandle = BinaryPrimitives.ReadUInt32LittleEndian(response[1..5]);
 
-        // The ContextKey bytes are passed to Guid(ReadOnlySpan<byte>) as sent.
-        var ctxBytes = response.Length >= 21 ? response[5..21] : ReadOnlySpan<byte>.Empty;
+        // The session id bytes are passed to Guid(ReadOnlySpan<byte>) as sent.
+        var sessionIdBytes = response.Length >= 21 ? response[5..21] : ReadOnlySpan<byte>.Empty;
         // Responses shorter than 21 bytes yield Guid.Empty instead of failing, so callers must
-        // check for an empty key.
-        var contextKey = ctxBytes.Length == 16 ? new Guid(ctxBytes) : Guid.Empty;
+        // check for an empty id.
+        var storageSessionId = sessionIdBytes.Length == 16 ? new Guid(sessionIdBytes) : Guid.Empty;
 
-        return (retStatus, contextKey);
+        return (clientHandle, storageSessionId);
     }
 
     private static string ParseDomain(string userName)

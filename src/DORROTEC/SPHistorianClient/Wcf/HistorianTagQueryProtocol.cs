@@ -171,12 +171,12 @@ internal static class HistorianTagQueryProtocol
 
     private static HistorianTagInfoResponse ParseTagInfoRecord(ReadOnlySpan<byte> response, ref int cursor)
     {
-        // 24-byte fixed header: TagKey(4) + GUID(16) + TSL(4).
+        // 24-byte fixed header: data-type descriptor(4) + GUID(16) + TSL(4).
         EnsureAvailable(response, cursor, 24);
 
         // The first four header bytes are kept raw as the descriptor. The TSL field, not these
         // bytes, becomes TagKey in the result.
-        var tagKeyBytes = response.Slice(cursor, 4).ToArray();
+        var dataTypeDescriptor = response.Slice(cursor, 4).ToArray();
         cursor += 4;
 
         var typeId = new Guid(response.Slice(cursor, 16));
@@ -217,7 +217,7 @@ internal static class HistorianTagQueryProtocol
             TagName: tagName,
             TagKey: tsl,
             TypeId: typeId,
-            NativeDataTypeDescriptor: tagKeyBytes,
+            NativeDataTypeDescriptor: dataTypeDescriptor,
             MetadataProvider: metadataProvider,
             NativeTagClass: nativeTagClass,
             StorageType: storageType,
@@ -307,32 +307,32 @@ internal static class HistorianTagQueryProtocol
                  candidateOffset + 16 <= trailing.Length;
                  candidateOffset += 8)
             {
-                if (!TryReadDouble(trailing, candidateOffset, out var docMinEU))
+                if (!TryReadDouble(trailing, candidateOffset, out var candidateMinEU))
                 {
                     continue;
                 }
-                if (!TryReadDouble(trailing, candidateOffset + 8, out var docMaxEU))
+                if (!TryReadDouble(trailing, candidateOffset + 8, out var candidateMaxEU))
                 {
                     continue;
                 }
                 // Both values must be finite and within 1e15 in magnitude, and min must not exceed
                 // max. An equal pair such as 5.0 and 5.0 passes.
-                if (!double.IsFinite(docMinEU) ||
-                    !double.IsFinite(docMaxEU) ||
-                    Math.Abs(docMinEU) > 1e15 ||
-                    Math.Abs(docMaxEU) > 1e15 ||
-                    docMinEU > docMaxEU)
+                if (!double.IsFinite(candidateMinEU) ||
+                    !double.IsFinite(candidateMaxEU) ||
+                    Math.Abs(candidateMinEU) > 1e15 ||
+                    Math.Abs(candidateMaxEU) > 1e15 ||
+                    candidateMinEU > candidateMaxEU)
                 {
                     continue;
                 }
                 // A pair of zeros is never accepted, so zero-filled bytes cannot become a range.
-                if (docMinEU == 0.0d && docMaxEU == 0.0d)
+                if (candidateMinEU == 0.0d && candidateMaxEU == 0.0d)
                 {
                     continue;
                 }
 
-                minEU = docMinEU;
-                maxEU = docMaxEU;
+                minEU = candidateMinEU;
+                maxEU = candidateMaxEU;
                 return (minEU, maxEU, engineeringUnit, Math.Max(length, candidateOffset + 16));
             }
         }

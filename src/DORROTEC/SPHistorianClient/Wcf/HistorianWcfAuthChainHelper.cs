@@ -73,7 +73,7 @@ internal static class HistorianWcfAuthChainHelper
                 channel.GetInterfaceVersion(out _);
                 // Token rounds must finish before OpenConnection2; they use the same contextKey
                 // that the open request carries.
-                RunValClRounds(channel, contextKey, options, cancellationToken);
+                RunValidateClientCredentialRounds(channel, contextKey, options, cancellationToken);
 
                 var requestBuffer = HistorianNativeHandshake.BuildOpenConnection3Request(options.Host, contextKey, connectionMode);
                 var success = channel.OpenConnection2(ref requestBuffer, out var respBuffer, out var errBuffer);
@@ -113,7 +113,7 @@ internal static class HistorianWcfAuthChainHelper
         }
     }
 
-    private static void RunValClRounds(
+    private static void RunValidateClientCredentialRounds(
         IHistoryServiceContract2 channel,
         Guid contextKey,
         HistorianClientOptions options,

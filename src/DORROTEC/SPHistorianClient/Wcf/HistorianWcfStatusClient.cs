@@ -57,8 +57,8 @@ internal static class HistorianWcfStatusClient
 
     private static string? GetSystemParameter(HistorianClientOptions options, string parameterName)
     {
-        // A fresh handle is made for each call, so no session state is shared between requests.
-        var clientHandle = Guid.NewGuid();
+        // A fresh context key is made for each call, so no session state is shared between requests.
+        var contextKey = Guid.NewGuid();
         var (binding, endpoint, _, _) = HistorianWcfBindingFactory.CreateBindingPair(options);
         var statusBinding = HistorianWcfBindingFactory.CreateAuxiliaryBinding(options);
         var statusEndpoint = HistorianWcfBindingFactory.CreateAuxiliaryEndpointAddress(options, HistorianWcfServiceNames.Status);
@@ -69,7 +69,7 @@ internal static class HistorianWcfStatusClient
             options,
             binding,
             endpoint,
-            clientHandle,
+            contextKey,
             CancellationToken.None,
             HistorianWcfAuthChainHelper.NativeIntegratedReadOnlyConnectionMode,
             (history, context) =>
@@ -164,7 +164,7 @@ internal static class HistorianWcfStatusClient
         // exception for the caller.
         try
         {
-            var clientHandle = Guid.NewGuid();
+            var contextKey = Guid.NewGuid();
             var (binding, endpoint, _, _) = HistorianWcfBindingFactory.CreateBindingPair(options);
 
             // A null callback means nothing runs once the connection is open. Only whether the
@@ -173,7 +173,7 @@ internal static class HistorianWcfStatusClient
                 options,
                 binding,
                 endpoint,
-                clientHandle,
+                contextKey,
                 CancellationToken.None,
                 HistorianWcfAuthChainHelper.NativeIntegratedReadOnlyConnectionMode,
                 null);
