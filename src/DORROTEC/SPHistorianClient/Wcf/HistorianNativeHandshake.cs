@@ -141,7 +141,7 @@ internal static class HistorianNativeHandshake
             HcalVersion: NativeHcalVersion,
             ProcessName: string.Empty,
             Proxy: string.Empty,
-            DataSourceId: ClientDllVersionString,
+            DataSourceId: ClientDataSourceId,
             ShardId: Guid.Empty,
             ClientVersion: NativeClientVersionInt,
             ClientTimestamp: unchecked((ulong)DateTime.UtcNow.ToFileTimeUtc()),
