@@ -98,7 +98,6 @@ internal static class HistorianWcfStatusClient
     {
         var statusFactory = new ChannelFactory<IStatusServiceContract2>(statusBinding, statusEndpoint);
         var statusClient = statusFactory.CreateChannel();
-        var statusCommObj = (ICommunicationObject)statusClient;
 
         try
         {
@@ -110,42 +109,10 @@ internal static class HistorianWcfStatusClient
         }
         finally
         {
-            try
-            {
-                // A faulted channel cannot be closed cleanly, so it is aborted instead.
-                if (statusCommObj.State == CommunicationState.Faulted)
-                {
-                    statusCommObj.Abort();
-                }
-                else
-                {
-                    statusCommObj.Close();
-                }
-            }
-            catch
-            {
-                // Cleanup errors are swallowed so they never replace the returned value or the
-                // exception from the call.
-                try { statusCommObj.Abort(); } catch { }
-            }
-
-            // The factory is torn down in its own try after the channel, so a failure closing the
-            // channel still lets the factory be released.
-            try
-            {
-                if (statusFactory.State == CommunicationState.Faulted)
-                {
-                    statusFactory.Abort();
-                }
-                else
-                {
-                    statusFactory.Close();
-                }
-            }
-            catch
-            {
-                try { statusFactory.Abort(); } catch { }
-            }
+            // The channel is released before its factory; cleanup errors never replace the
+            // returned value or the exception from the call.
+            HistorianWcfAuthChainHelper.CloseChannelSafely((ICommunicationObject)statusClient);
+            HistorianWcfAuthChainHelper.CloseFactorySafely(statusFactory);
         }
     }
 
